@@ -1,0 +1,174 @@
+using System;
+using System.Xml;
+
+namespace MotionDatabaseTools
+{
+    // the InductionMotorAttributes data derived from 
+    // <ROTARY INDUCTION> or
+    // <LINEAR INDUCTION> or
+    class InductionMotorAttributes
+    {
+
+        private const string FREQUENCY = "Frequency";
+        private const string FLUX_CURRENT = "FluxCurrent";
+        private const string STATOR_RES = "StatorResistance";
+        private const string STATOR_LEAKAGE_REACTANCE = "StatorLeakageReactance";
+        private const string MAG_REACTANCE = "MagnetizationReactance";
+        private const string ROTOR_RES = "RotorResistance";
+        private const string ROTOR_LEAKAGE_REACTANCE = "RotorLeakageReactance";
+
+        #region fields
+        double _Frequency;
+        double _FluxCurrent;
+        double _StatorResistance;
+        double _StatorLeakageReactance;
+        double _MagnetizationReactance;
+        double _RotorResistance;
+        double _RotorLeakageReactance;
+        double _RatedTorqueOrForce;
+        double _TorqueOrForceConstant;
+        MotorTypeEnum _MotorType;
+        #endregion fields
+        public InductionMotorAttributes(System.Xml.XmlTextReader xmlReader, MotorTypeEnum motorType)
+        {
+            _MotorType = motorType;
+            string RATED_TORQUE = "RatedTorque";
+            string TORQUE_CONSTANT = "TorqueConstant";
+            // Linear motors store force and force constant where rotary motors store torque and
+            // torque constant; the same two fields hold either.
+            if (MotorTypeEnum.INDUCTION_LINEAR == motorType)
+            {
+                RATED_TORQUE = "RatedForce";
+                TORQUE_CONSTANT = "ForceConstant";
+            }
+            // Only InvalidDataException is wrapped; a missing attribute raises XmlException from
+            // ReadAttr and passes through unchanged.
+            try
+            {
+                if (ReadAttr(xmlReader, FREQUENCY))
+                    _Frequency = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, FLUX_CURRENT))
+                    _FluxCurrent = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, STATOR_RES))
+                    _StatorResistance = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, STATOR_LEAKAGE_REACTANCE))
+                    _StatorLeakageReactance = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, MAG_REACTANCE))
+                    _MagnetizationReactance = Convert.ToDouble(xmlReader.Value);
+
+                // Attribute order in the file does not matter because MoveToAttribute looks each
+                // one up by name.
+                if (ReadAttr(xmlReader, ROTOR_LEAKAGE_REACTANCE))
+                    _RotorLeakageReactance = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, ROTOR_RES))
+                    _RotorResistance = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, RATED_TORQUE))
+                    _RatedTorqueOrForce = Convert.ToDouble(xmlReader.Value);
+
+                if (ReadAttr(xmlReader, TORQUE_CONSTANT))
+                    _TorqueOrForceConstant = Convert.ToDouble(xmlReader.Value);
+
+            }
+            catch (System.IO.InvalidDataException ex)
+            {
+                throw new ObjectCreationFailedException(
+                    string.Format("{0} constructor query results were different from what was expected",
+                    "InductionMotorAttributes"),ex);
+            }
+        }
+        /// <summary>
+        /// The row must contain every column named here, including the torque or force pair chosen
+        /// by motor type; a missing column throws.
+        /// </summary>
+        public InductionMotorAttributes(System.Data.IDataReader reader, MotorTypeEnum motorType)
+        {
+            _MotorType = motorType;
+            string RATED_TORQUE = "RatedTorque";
+            string TORQUE_CONSTANT = "TorqueConstant";
+            if (MotorTypeEnum.INDUCTION_LINEAR == motorType)
+            {
+                RATED_TORQUE = "RatedForce";
+                TORQUE_CONSTANT = "ForceConstant";
+            }
+            _Frequency = Convert.ToDouble(reader[FREQUENCY]);
+            _FluxCurrent = Convert.ToDouble(reader[FLUX_CURRENT]);
+            _StatorResistance = Convert.ToDouble(reader[STATOR_RES]);
+            _StatorLeakageReactance = Convert.ToDouble(reader[STATOR_LEAKAGE_REACTANCE]);
+            _MagnetizationReactance = Convert.ToDouble(reader[MAG_REACTANCE]);
+            _RotorResistance = Convert.ToDouble(reader[ROTOR_RES]);
+            _RotorLeakageReactance = Convert.ToDouble(reader[ROTOR_LEAKAGE_REACTANCE]);
+            _RatedTorqueOrForce = Convert.ToDouble(reader[RATED_TORQUE]);
+            _TorqueOrForceConstant = Convert.ToDouble(reader[TORQUE_CONSTANT]);
+        }
+
+        /// <summary>
+        /// Chooses the section name used in the error message for a missing attribute. Throws
+        /// rather than returning false, so callers' checks on the result always pass.
+        /// </summary>
+        bool ReadAttr(System.Xml.XmlTextReader reader, string attrName)
+        {
+            string
+            SECTIONNAME = "InductionRotaryData";
+            // Only PM_LINEAR selects the linear section name.
+            if (MotorTypeEnum.PM_LINEAR == _MotorType)
+                SECTIONNAME = "InductionLinearData";
+
+            bool ret = reader.MoveToAttribute(attrName);
+            if (!ret)
+            {
+                throw new XmlException(attrName + " is a required attribute for " + SECTIONNAME + " section");
+            }
+
+            return ret;
+        }
+
+        #region Properties
+
+        public double Frequency
+        {
+            get { return _Frequency; }
+        }
+        public double FluxCurrent
+        {
+            get { return _FluxCurrent; }
+        }
+        public double StatorResistance
+        {
+            get { return _StatorResistance; }
+        }
+        public double StatorLeakageReactance
+        {
+            get { return _StatorLeakageReactance; }
+        }
+        public double MagnetizationReactance
+        {
+            get { return _MagnetizationReactance; }
+        }
+        public double RotorResistance
+        {
+            get { return _RotorResistance; }
+        }
+        public double RotorLeakageReactance
+        {
+            get { return _RotorLeakageReactance; }
+        }
+        public double RatedTorqueOrForce
+        {
+            get { return _RatedTorqueOrForce; }
+        }
+        public double TorqueOrForceConstant
+        {
+            get { return _TorqueOrForceConstant; }
+        }
+        #endregion
+
+
+
+    }
+}
