@@ -115,8 +115,8 @@ namespace MotionDatabaseTools
         {
             string
             SECTIONNAME = "InductionRotaryData";
-            // Only PM_LINEAR selects the linear section name.
-            if (MotorTypeEnum.PM_LINEAR == _MotorType)
+            // Only INDUCTION_LINEAR selects the linear section name.
+            if (MotorTypeEnum.INDUCTION_LINEAR == _MotorType)
                 SECTIONNAME = "InductionLinearData";
 
             bool ret = reader.MoveToAttribute(attrName);
@@ -165,6 +165,32 @@ namespace MotionDatabaseTools
         public double TorqueOrForceConstant
         {
             get { return _TorqueOrForceConstant; }
+        }
+
+        /// <summary>
+        /// The attribute names, which are also the motor table's column names, in the order of
+        /// Values; a linear motor has the force pair where a rotary one has the torque pair.
+        /// </summary>
+        public string[] Names
+        {
+            get
+            {
+                bool linear = MotorTypeEnum.INDUCTION_LINEAR == _MotorType;
+                return new string[] { FREQUENCY, FLUX_CURRENT, STATOR_RES, STATOR_LEAKAGE_REACTANCE,
+                    MAG_REACTANCE, ROTOR_RES, ROTOR_LEAKAGE_REACTANCE,
+                    linear ? ProjectStrings.RATED_FORCE : ProjectStrings.RATED_TORQUE,
+                    linear ? ProjectStrings.FORCE_CONSTANT : ProjectStrings.TORQUE_CONSTANT };
+            }
+        }
+
+        public object[] Values
+        {
+            get
+            {
+                return new object[] { _Frequency, _FluxCurrent, _StatorResistance, _StatorLeakageReactance,
+                    _MagnetizationReactance, _RotorResistance, _RotorLeakageReactance,
+                    _RatedTorqueOrForce, _TorqueOrForceConstant };
+            }
         }
         #endregion
 

@@ -61,12 +61,12 @@ namespace MotionDatabaseTools
         public static String CONNECTION_STRING_TEMPL = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=\"{0}\";";
 
         /// <summary>
-        /// The StringBuilder is created with default capacity and the shell writes the path into
-        /// it; fCreate false means the folder is not created if absent.
+        /// The shell writes the path, up to MAX_PATH (260) characters, into the StringBuilder;
+        /// fCreate false means the folder is not created if absent.
         /// </summary>
         public static String GetConnectionString()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
             SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)SpecialFolder.CSIDL_COMMON_APPDATA, false);
             return String.Format(CONNECTION_STRING, sb.ToString());
 
@@ -74,7 +74,7 @@ namespace MotionDatabaseTools
 
         public static String GetCopyConnectionString()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
             SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)SpecialFolder.CSIDL_COMMON_APPDATA, false);
             return String.Format(CONNECTION_STRING_COPY, sb.ToString());
 
@@ -85,7 +85,7 @@ namespace MotionDatabaseTools
         /// </summary>
         public static String GetDefaultDatabasePath()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
             SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)SpecialFolder.CSIDL_COMMON_APPDATA, false);
             return sb.ToString() + "\\Fenlevio Automation\\RSLogix 5000\\";
         }
@@ -96,7 +96,7 @@ namespace MotionDatabaseTools
         /// </summary>
         public static String GetDefaultV18DbNamePath()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
             SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)SpecialFolder.CSIDL_COMMON_APPDATA, false);
             return sb.ToString() + "\\Fenlevio Automation\\RSLogix 5000\\MotionDatabase.mdb";
         }
@@ -107,7 +107,7 @@ namespace MotionDatabaseTools
         /// </summary>
         public static String GetLogPath()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
             SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)SpecialFolder.CSIDL_PROGRAM_FILES_COMMON, false);
             return sb.ToString() + "\\Fenlevio\\Install Logs";
         }
