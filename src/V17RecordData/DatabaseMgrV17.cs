@@ -434,6 +434,8 @@ namespace MotionDatabaseTools.V17RecordData
 			MotorData motorData = null;
 			// This will tell us if the motor already exists in the records
 			bool bMotorPreviouslyExists = false;
+			// Each import starts unmodified, so one that adds nothing leaves the file as it is.
+			_bModified = false;
 			// _NoReplaceAll and _ReplaceAll are not reset here, so a Yes All or No All answer
 			// holds for the rest of the list.
 			foreach(AMotor cmfMotorData in _ListOfMotors)
@@ -668,11 +670,14 @@ namespace MotionDatabaseTools.V17RecordData
 			uint nChecksum = 0;
 			writer.Seek(0, SeekOrigin.Begin);
 			// The writer is left at end of file, so reading restarts at offset 0.
-			int nData = writer.BaseStream.ReadByte();
+			// BaseStream flushes the writer at each call, and Mono's FileStream loses its read
+			// position on that flush, so the stream is taken once.
+			Stream stream = writer.BaseStream;
+			int nData = stream.ReadByte();
 			do 
 			{
 				nChecksum += (uint)nData;
-				nData = writer.BaseStream.ReadByte();
+				nData = stream.ReadByte();
 
 			} while (nData != -1);
 			return nChecksum;
