@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Security;
 using System.Xml;
 
@@ -106,7 +107,7 @@ namespace MotionDatabaseTools
             object[] values = _Attributes.Values;
             for (int i = 0; i < names.Length; i++)
             {
-                cmfData += names[i] + "=\"" + Convert.ToString(values[i]) + "\"\n";
+                cmfData += names[i] + "=\"" + Convert.ToString(values[i], CultureInfo.InvariantCulture) + "\"\n";
             }
             cmfData += "/> \n";
             cmfData += _Load.GenerateCmfData();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace MotionDatabaseTools
@@ -46,33 +47,33 @@ namespace MotionDatabaseTools
             try
             {
                 if (ReadAttr(xmlReader, FREQUENCY))
-                    _Frequency = Convert.ToDouble(xmlReader.Value);
+                    _Frequency = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, FLUX_CURRENT))
-                    _FluxCurrent = Convert.ToDouble(xmlReader.Value);
+                    _FluxCurrent = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, STATOR_RES))
-                    _StatorResistance = Convert.ToDouble(xmlReader.Value);
+                    _StatorResistance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, STATOR_LEAKAGE_REACTANCE))
-                    _StatorLeakageReactance = Convert.ToDouble(xmlReader.Value);
+                    _StatorLeakageReactance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, MAG_REACTANCE))
-                    _MagnetizationReactance = Convert.ToDouble(xmlReader.Value);
+                    _MagnetizationReactance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 // Attribute order in the file does not matter because MoveToAttribute looks each
                 // one up by name.
                 if (ReadAttr(xmlReader, ROTOR_LEAKAGE_REACTANCE))
-                    _RotorLeakageReactance = Convert.ToDouble(xmlReader.Value);
+                    _RotorLeakageReactance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, ROTOR_RES))
-                    _RotorResistance = Convert.ToDouble(xmlReader.Value);
+                    _RotorResistance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, RATED_TORQUE))
-                    _RatedTorqueOrForce = Convert.ToDouble(xmlReader.Value);
+                    _RatedTorqueOrForce = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
                 if (ReadAttr(xmlReader, TORQUE_CONSTANT))
-                    _TorqueOrForceConstant = Convert.ToDouble(xmlReader.Value);
+                    _TorqueOrForceConstant = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
             }
             catch (System.IO.InvalidDataException ex)

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Security;
 using System.Text;
 using System.Xml;
 using System.Data;
@@ -59,14 +61,14 @@ namespace MotionDatabaseTools
                 _TransmissionOutputRevs = Convert.ToInt32(xmlReader.Value);
 
             if (ReadAttr(xmlReader, LEAD))
-                _Lead = Convert.ToDouble(xmlReader.Value);
+                _Lead = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
             if (ReadAttr(xmlReader, INTEGRAL_LIMIT))
                 _IntegralLimitSwitch = Convert.ToBoolean(xmlReader.Value);
 
 
             if (ReadAttr(xmlReader, LOAD_RATIO))
-                _LoadRatio = Convert.ToDouble(xmlReader.Value);
+                _LoadRatio = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
             // Returns the reader from the last attribute to the element so the next
             // ReadToNextSibling works from the element.
             xmlReader.MoveToElement();
@@ -80,20 +82,24 @@ namespace MotionDatabaseTools
                                                 WHERE (Load.ID = {0})"
                                                 , recordId);
             IDataReader reader = Database.Instance.ExecuteRead(cmdTxt);
+            try
+            {
+                if (reader.Read() == false)
+                    throw new Exception("Load with Id: " + recordId + " not found in the Load table.");
 
-            if (reader.Read() == false)
-                throw new Exception("Load with Id: " + recordId + " not found in the Load table.");
-
-            // Columns are read by name, so the result of SELECT * may come back in any column
-            // order.
-            _Name = Convert.ToString(reader[NAME]);
-            _TransmissionInputRevs = Convert.ToInt32(reader[TRANSMISSION_IN]);
-            _TransmissionOutputRevs = Convert.ToInt32(reader[TRANMISSION_OUT]);
-            _Lead = Convert.ToDouble(reader[LEAD]);
-            _IntegralLimitSwitch = Convert.ToBoolean(reader[INTEGRAL_LIMIT]);
-            _LoadRatio = Convert.ToDouble(reader[LOAD_RATIO]);
-
-            reader.Close();
+                // Columns are read by name, so the result of SELECT * may come back in any column
+                // order.
+                _Name = Convert.ToString(reader[NAME]);
+                _TransmissionInputRevs = Convert.ToInt32(reader[TRANSMISSION_IN]);
+                _TransmissionOutputRevs = Convert.ToInt32(reader[TRANMISSION_OUT]);
+                _Lead = Convert.ToDouble(reader[LEAD]);
+                _IntegralLimitSwitch = Convert.ToBoolean(reader[INTEGRAL_LIMIT]);
+                _LoadRatio = Convert.ToDouble(reader[LOAD_RATIO]);
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
 
@@ -127,7 +133,8 @@ namespace MotionDatabaseTools
 
         private bool Add()
         {
-            string cmdTxt = string.Format(
+            // Invariant, so a fractional number keeps its point inside the SQL text.
+            string cmdTxt = string.Format(CultureInfo.InvariantCulture,
                                                 @" INSERT INTO Load ({0})
                                                 VALUES ({1}, {2}, {3}, {4}, {5}, '{6}')"
                                                 , _Columns
@@ -146,7 +153,7 @@ namespace MotionDatabaseTools
 
         private bool Update()
         {
-            string cmdTxt = string.Format(
+            string cmdTxt = string.Format(CultureInfo.InvariantCulture,
                                                 @" UPDATE Load 
                                                 SET TransmissionInputRevs = {0}, TransmissionOutputRevs = {1},
                                                     Lead = {2}, IntegralLimitSwitch = {3}, LoadRatio = {4}
@@ -200,7 +207,7 @@ namespace MotionDatabaseTools
 
         public bool FindByAttributes()
         {
-            string cmdTxt = string.Format(
+            string cmdTxt = string.Format(CultureInfo.InvariantCulture,
                                                 @" SELECT * 
                                                 FROM Load  
                                                 WHERE (TransmissionInputRevs = {0})
@@ -269,15 +276,15 @@ namespace MotionDatabaseTools
             cmfData += cmfLine(INTEGRAL_LIMIT, Convert.ToString(_IntegralLimitSwitch));
             cmfData += cmfLine(TRANSMISSION_IN, Convert.ToString(_TransmissionInputRevs));
             cmfData += cmfLine(TRANMISSION_OUT, Convert.ToString(_TransmissionOutputRevs));
-            cmfData += cmfLine(LEAD, Convert.ToString(_Lead));
-            cmfData += cmfLine(LOAD_RATIO, Convert.ToString(_LoadRatio));
+            cmfData += cmfLine(LEAD, Convert.ToString(_Lead, CultureInfo.InvariantCulture));
+            cmfData += cmfLine(LOAD_RATIO, Convert.ToString(_LoadRatio, CultureInfo.InvariantCulture));
             cmfData += "/> \n";
             return cmfData;
         }
 
         private string cmfLine(string key, string value)
         {
-            return (key + "=\"" + value + "\"\n");
+            return (key + "=\"" + SecurityElement.Escape(value) + "\"\n");
         }
 
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace MotionDatabaseTools.Tests
@@ -50,6 +52,26 @@ namespace MotionDatabaseTools.Tests
             TestFiles.CreateDatabase();
             Assert.Equal(0, TestFiles.RunProgram("Quiet", exported, "Import"));
             Assert.Equal(motors, TestFiles.Rows(tables));
+        }
+
+        [Fact]
+        public void QuietImportAndExport_UnderACommaCulture_KeepTheFractionalValues()
+        {
+            string folder = TestFiles.NewFolder();
+            TestFiles.CreateDatabase();
+            Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+            try
+            {
+                Assert.Equal(0, TestFiles.RunProgram("Quiet", TestFiles.Motors, "Import"));
+                Assert.Equal(0, TestFiles.RunProgram("Quiet", TestFiles.Motors, "Import"));
+                Assert.Equal(0, TestFiles.RunProgram("Quiet", folder + "Exported.cmf", "Export"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LC_ALL", null);
+            }
+            Assert.Equal("1.25|3|0.95\n", TestFiles.Rows("SELECT l.Lead, l.LoadRatio, m.TorqueConstant FROM InductionRotaryMotor m JOIN Load l ON l.ID = m.LoadID"));
+            Assert.Contains("Lead=\"1.25\"", File.ReadAllText(folder + "Exported.cmf"));
         }
 
         [Fact]
