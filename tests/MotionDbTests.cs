@@ -106,6 +106,11 @@ namespace MotionDatabaseTools.Tests
 
                 Assert.Equal("\r\nImport has been unsuccessful.\r\n", result);
                 Assert.Equal(imported, File.ReadAllBytes(motionDb));
+
+                // Cancel after a Yes drops the motor answered before it too.
+                result = TestFiles.Click(form, "_ImportButton", new Queue<Buttons>(new[] { Buttons.Yes, Buttons.Cancel }), out questions);
+                Assert.Equal("\r\nImport has been unsuccessful.\r\n", result);
+                Assert.Equal(imported, File.ReadAllBytes(motionDb));
                 Assert.Single(Directory.GetFiles(folder, "Motion_backup_*.db"));
             }
         }

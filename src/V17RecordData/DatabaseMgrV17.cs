@@ -125,23 +125,30 @@ namespace MotionDatabaseTools.V17RecordData
 			// Both checks seek by absolute offset, and ReadAllData rewinds for each ID, so reading
 			// does not depend on where these checks leave the stream.
 			BinaryReader dbDataReader = new BinaryReader(dbStream);
-			// Make sure that the file does not contain any error.
-			ValidateChecksum(ref dbDataReader);
-			// Determine whether this file is compatible with this version.
-			ValidateRevision(ref dbDataReader);
+			// The file is closed on a failed check too.
+			try
+			{
+				// Make sure that the file does not contain any error.
+				ValidateChecksum(ref dbDataReader);
+				// Determine whether this file is compatible with this version.
+				ValidateRevision(ref dbDataReader);
 
-			_ListDrives = new List<DriveData>();
-			_ListMotors = new List<MotorData>();
-			_ListFeedbacks = new List<FeedbackData>();
-			_ListAmplifiers = new List<AmplifierData>();
-			_ListBusRegulators = new List<BusRegulatorData>();
-			_ListMotorFamilies = new List<MotorFamilyData>();
-			_ListDriveIDs = new List<DriveIdData>();
-			_ListHistory = new List<HistoryData>();
+				_ListDrives = new List<DriveData>();
+				_ListMotors = new List<MotorData>();
+				_ListFeedbacks = new List<FeedbackData>();
+				_ListAmplifiers = new List<AmplifierData>();
+				_ListBusRegulators = new List<BusRegulatorData>();
+				_ListMotorFamilies = new List<MotorFamilyData>();
+				_ListDriveIDs = new List<DriveIdData>();
+				_ListHistory = new List<HistoryData>();
 
-			ReadAllData(ref dbDataReader);
-			dbDataReader.Close();
-			dbStream.Close();
+				ReadAllData(ref dbDataReader);
+			}
+			finally
+			{
+				dbDataReader.Close();
+				dbStream.Close();
+			}
 		}
 		/// <summary>
 		/// Validate if the db file has supported revision.
@@ -472,9 +479,11 @@ namespace MotionDatabaseTools.V17RecordData
 						{
 							// Cancel clears _bModified, so WriteAllData writes nothing and makes
 							// no backup. This holds even though motors earlier in this loop are
-							// already in _ListMotors.
+							// already in _ListMotors; their history is dropped with them, so the
+							// import is reported unsuccessful.
 							_NoReplaceAll = true;
 							_bModified = false;
+							_CurrHistoryData = new HistoryData();
 							return;
 						}
 					}
@@ -575,10 +584,10 @@ namespace MotionDatabaseTools.V17RecordData
 
 			// Create backup file of our current motion.db file
 			DateTime today = DateTime.Now;
-			// Example: Motion.db gives Motion_backup_<year>_<month>_<day>_<second>.db, with
-			// unpadded numbers and only the second within the minute.
+			// Example: Motion.db gives Motion_backup_<year>_<month>_<day>_<hour>_<minute>_<second>.db,
+			// with unpadded numbers.
 			string backupPath = Path.Combine(Path.GetDirectoryName(_strDbPathName), Path.GetFileNameWithoutExtension(_strDbPathName));
-			backupPath = backupPath + "_backup_" + today.Year.ToString() + "_" + today.Month.ToString() + "_" + today.Day.ToString() + "_" + today.Second.ToString();
+			backupPath = backupPath + "_backup_" + today.Year.ToString() + "_" + today.Month.ToString() + "_" + today.Day.ToString() + "_" + today.Hour.ToString() + "_" + today.Minute.ToString() + "_" + today.Second.ToString();
 			backupPath = backupPath + ".db";
 			// The backup is copied before FileMode.Create truncates the db, so when File.Copy
 			// throws (for example because the backup name already exists), the db file is left

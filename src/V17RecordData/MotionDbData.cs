@@ -84,7 +84,9 @@ namespace MotionDatabaseTools.V17RecordData
                 writer.Write(_CustMinorRev);
                 writer.Write(_Reserved);
             }
-            writer.Write(_FileName.ToCharArray());
+            // The length counts the terminator that Read strips, so the name is padded back to it.
+            int nNameLen = _RecordLen - ((2 < _MajorRev) ? REC_SIZE_DATABASE_WITHOUT_CATNUM : REC_SIZE_DATABASE_WITHOUT_CATNUM_PRE_V3);
+            writer.Write(_FileName.PadRight(nNameLen, '\0').ToCharArray());
             return true;
         }
         /// <summary>
