@@ -78,7 +78,7 @@ namespace MotionDatabaseTools
                     else if (_bExport)
                     {
                         // Only the target folder must exist; the export file itself is created.
-                        String path = Path.GetDirectoryName(_strFile);
+                        String path = Path.GetDirectoryName(Path.GetFullPath(_strFile));
                         if (false == Directory.Exists(path))
                         {
                             throw new Exception("Exiting. " + path + " does not exist.");
@@ -91,10 +91,11 @@ namespace MotionDatabaseTools
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
 
-                    // Only Import sets a form; without it FormToShow stays null and the next line
-                    // throws outside the try's handling of a shown form.
+                    // Only Import sets a form; without it there is nothing to show.
                     if (_bImport)
                         FormToShow = new ImportFormForAll();
+                    else
+                        throw new Exception("Import is a required command line argument.");
 
                     FormToShow.StartPosition = FormStartPosition.CenterScreen;
                     Application.Run(FormToShow);
@@ -102,8 +103,7 @@ namespace MotionDatabaseTools
             }
             catch (Exception e)
             {
-                // Only quiet runs log the failure; in dialog mode the exception is swallowed and
-                // only the -1 exit code remains.
+                // Quiet runs log the failure; in dialog mode it is shown.
                 if (_bQuiet)
                 {
                     if (_bImport)
@@ -116,6 +116,10 @@ namespace MotionDatabaseTools
                     }
 
                     strLogMessage += e.Message;
+                }
+                else
+                {
+                    MessageBox.Show(e.Message, "Motion Database Import");
                 }
                 // Nonzero exit code lets a calling installer or script detect failure.
                 sRet = -1;
