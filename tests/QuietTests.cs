@@ -59,16 +59,18 @@ namespace MotionDatabaseTools.Tests
         {
             string folder = TestFiles.NewFolder();
             TestFiles.CreateDatabase();
+            string locale = Environment.GetEnvironmentVariable("LC_ALL");
             Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
             try
             {
                 Assert.Equal(0, TestFiles.RunProgram("Quiet", TestFiles.Motors, "Import"));
+                // Again, so the named load goes through Update.
                 Assert.Equal(0, TestFiles.RunProgram("Quiet", TestFiles.Motors, "Import"));
                 Assert.Equal(0, TestFiles.RunProgram("Quiet", folder + "Exported.cmf", "Export"));
             }
             finally
             {
-                Environment.SetEnvironmentVariable("LC_ALL", null);
+                Environment.SetEnvironmentVariable("LC_ALL", locale);
             }
             Assert.Equal("1.25|3|0.95\n", TestFiles.Rows("SELECT l.Lead, l.LoadRatio, m.TorqueConstant FROM InductionRotaryMotor m JOIN Load l ON l.ID = m.LoadID"));
             Assert.Contains("Lead=\"1.25\"", File.ReadAllText(folder + "Exported.cmf"));
