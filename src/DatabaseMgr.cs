@@ -37,7 +37,7 @@ namespace MotionDatabaseTools
 
         public abstract void AddDataToDb(short cmfSerialNum);
 
-        #region Export CMF
+        #region Import CMF
 
         /// <summary>
         /// Resets the motor list and the replace-all answers first, so nothing carries over from an

@@ -87,7 +87,7 @@ namespace MotionDatabaseTools
             }
 
             HistoryData historyData = new HistoryData();
-            historyData.SeriaNum = cmfSerialNum;
+            historyData.CmfSerialNum = cmfSerialNum;
             _History = historyData.AddToTheDatabase(history);
         }
 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace MotionDatabaseTools
 {
     /// <summary>
-    /// Builds and reads ImportHistory rows; the serial number set through SeriaNum is written with
+    /// Builds and reads ImportHistory rows; the serial number set through CmfSerialNum is written with
     /// each import.
     /// </summary>
     public class HistoryData
@@ -94,7 +94,7 @@ namespace MotionDatabaseTools
             return sRet;
         }
 
-        public short SeriaNum
+        public short CmfSerialNum
         {
             get
             {

@@ -33,14 +33,14 @@ namespace MotionDatabaseTools
         public InductionMotorAttributes(System.Xml.XmlTextReader xmlReader, MotorTypeEnum motorType)
         {
             _MotorType = motorType;
-            string RATED_TORQUE = "RatedTorque";
-            string TORQUE_CONSTANT = "TorqueConstant";
+            string ratedTorqueOrForce = ProjectStrings.RATED_TORQUE;
+            string torqueOrForceConstant = ProjectStrings.TORQUE_CONSTANT;
             // Linear motors store force and force constant where rotary motors store torque and
             // torque constant; the same two fields hold either.
             if (MotorTypeEnum.INDUCTION_LINEAR == motorType)
             {
-                RATED_TORQUE = "RatedForce";
-                TORQUE_CONSTANT = "ForceConstant";
+                ratedTorqueOrForce = ProjectStrings.RATED_FORCE;
+                torqueOrForceConstant = ProjectStrings.FORCE_CONSTANT;
             }
             // Only InvalidDataException is wrapped; a missing attribute raises XmlException from
             // ReadAttr and passes through unchanged.
@@ -69,17 +69,17 @@ namespace MotionDatabaseTools
                 if (ReadAttr(xmlReader, ROTOR_RES))
                     _RotorResistance = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
-                if (ReadAttr(xmlReader, RATED_TORQUE))
+                if (ReadAttr(xmlReader, ratedTorqueOrForce))
                     _RatedTorqueOrForce = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
-                if (ReadAttr(xmlReader, TORQUE_CONSTANT))
+                if (ReadAttr(xmlReader, torqueOrForceConstant))
                     _TorqueOrForceConstant = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 
             }
             catch (System.IO.InvalidDataException ex)
             {
                 throw new ObjectCreationFailedException(
-                    string.Format("{0} constructor query results were different from what was expected",
+                    string.Format(ProjectStrings.CTOR_INVALID,
                     "InductionMotorAttributes"),ex);
             }
         }
@@ -90,12 +90,12 @@ namespace MotionDatabaseTools
         public InductionMotorAttributes(System.Data.IDataReader reader, MotorTypeEnum motorType)
         {
             _MotorType = motorType;
-            string RATED_TORQUE = "RatedTorque";
-            string TORQUE_CONSTANT = "TorqueConstant";
+            string ratedTorqueOrForce = ProjectStrings.RATED_TORQUE;
+            string torqueOrForceConstant = ProjectStrings.TORQUE_CONSTANT;
             if (MotorTypeEnum.INDUCTION_LINEAR == motorType)
             {
-                RATED_TORQUE = "RatedForce";
-                TORQUE_CONSTANT = "ForceConstant";
+                ratedTorqueOrForce = ProjectStrings.RATED_FORCE;
+                torqueOrForceConstant = ProjectStrings.FORCE_CONSTANT;
             }
             _Frequency = Convert.ToDouble(reader[FREQUENCY]);
             _FluxCurrent = Convert.ToDouble(reader[FLUX_CURRENT]);
@@ -104,8 +104,8 @@ namespace MotionDatabaseTools
             _MagnetizationReactance = Convert.ToDouble(reader[MAG_REACTANCE]);
             _RotorResistance = Convert.ToDouble(reader[ROTOR_RES]);
             _RotorLeakageReactance = Convert.ToDouble(reader[ROTOR_LEAKAGE_REACTANCE]);
-            _RatedTorqueOrForce = Convert.ToDouble(reader[RATED_TORQUE]);
-            _TorqueOrForceConstant = Convert.ToDouble(reader[TORQUE_CONSTANT]);
+            _RatedTorqueOrForce = Convert.ToDouble(reader[ratedTorqueOrForce]);
+            _TorqueOrForceConstant = Convert.ToDouble(reader[torqueOrForceConstant]);
         }
 
         /// <summary>
@@ -114,16 +114,15 @@ namespace MotionDatabaseTools
         /// </summary>
         bool ReadAttr(System.Xml.XmlTextReader reader, string attrName)
         {
-            string
-            SECTIONNAME = "InductionRotaryData";
+            string sectionName = "InductionRotaryData";
             // Only INDUCTION_LINEAR selects the linear section name.
             if (MotorTypeEnum.INDUCTION_LINEAR == _MotorType)
-                SECTIONNAME = "InductionLinearData";
+                sectionName = "InductionLinearData";
 
             bool ret = reader.MoveToAttribute(attrName);
             if (!ret)
             {
-                throw new XmlException(attrName + " is a required attribute for " + SECTIONNAME + " section");
+                throw new XmlException(attrName + " is a required attribute for " + sectionName + " section");
             }
 
             return ret;

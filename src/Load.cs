@@ -14,7 +14,7 @@ namespace MotionDatabaseTools
         private const string ID = "ID";
         private const string NAME = "Name";
         private const string TRANSMISSION_IN = "TransmissionInputRevs";
-        private const string TRANMISSION_OUT = "TransmissionOutputRevs";
+        private const string TRANSMISSION_OUT = "TransmissionOutputRevs";
         private const string LEAD = "Lead";
         private const string INTEGRAL_LIMIT = "IntegralLimitSwitch";
         private const string LOAD_RATIO = "LoadRatio";
@@ -57,7 +57,7 @@ namespace MotionDatabaseTools
             if (ReadAttr(xmlReader, TRANSMISSION_IN))
                 _TransmissionInputRevs = Convert.ToInt32(xmlReader.Value);
 
-            if (ReadAttr(xmlReader, TRANMISSION_OUT))
+            if (ReadAttr(xmlReader, TRANSMISSION_OUT))
                 _TransmissionOutputRevs = Convert.ToInt32(xmlReader.Value);
 
             if (ReadAttr(xmlReader, LEAD))
@@ -91,7 +91,7 @@ namespace MotionDatabaseTools
                 // order.
                 _Name = Convert.ToString(reader[NAME]);
                 _TransmissionInputRevs = Convert.ToInt32(reader[TRANSMISSION_IN]);
-                _TransmissionOutputRevs = Convert.ToInt32(reader[TRANMISSION_OUT]);
+                _TransmissionOutputRevs = Convert.ToInt32(reader[TRANSMISSION_OUT]);
                 _Lead = Convert.ToDouble(reader[LEAD]);
                 _IntegralLimitSwitch = Convert.ToBoolean(reader[INTEGRAL_LIMIT]);
                 _LoadRatio = Convert.ToDouble(reader[LOAD_RATIO]);
@@ -275,7 +275,7 @@ namespace MotionDatabaseTools
             cmfData += cmfLine(NAME, _Name);
             cmfData += cmfLine(INTEGRAL_LIMIT, Convert.ToString(_IntegralLimitSwitch));
             cmfData += cmfLine(TRANSMISSION_IN, Convert.ToString(_TransmissionInputRevs));
-            cmfData += cmfLine(TRANMISSION_OUT, Convert.ToString(_TransmissionOutputRevs));
+            cmfData += cmfLine(TRANSMISSION_OUT, Convert.ToString(_TransmissionOutputRevs));
             cmfData += cmfLine(LEAD, Convert.ToString(_Lead, CultureInfo.InvariantCulture));
             cmfData += cmfLine(LOAD_RATIO, Convert.ToString(_LoadRatio, CultureInfo.InvariantCulture));
             cmfData += "/> \n";

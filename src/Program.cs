@@ -18,7 +18,7 @@ namespace MotionDatabaseTools
         [STAThread]
         static int Main()
         {
-            int sRet = 0;
+            int nRet = 0;
             String strLogMessage = null;
             Form FormToShow = null;
             
@@ -122,7 +122,7 @@ namespace MotionDatabaseTools
                     MessageBox.Show(e.Message, "Motion Database Import");
                 }
                 // Nonzero exit code lets a calling installer or script detect failure.
-                sRet = -1;
+                nRet = -1;
             }
             finally
             {
@@ -151,7 +151,7 @@ namespace MotionDatabaseTools
                 }
             }
             
-            return sRet;
+            return nRet;
         }
     }
 }

@@ -105,8 +105,7 @@ namespace MotionDatabaseTools.V17RecordData
                 string version = _FileName.Substring(index + 1);
                 // Throws if the text after '+' is not numeric.
                 int val = (int)Convert.ToDecimal(version);
-                version = _FileName.Substring(0, index);
-                _FileName = version + "+" + (val + 1);
+                _FileName = _FileName.Substring(0, index) + "+" + (val + 1);
             }
             if (2 < _MajorRev) // Version 3
             {
