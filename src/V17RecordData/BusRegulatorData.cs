@@ -69,7 +69,7 @@ namespace MotionDatabaseTools.V17RecordData
             _RecordId = reader.ReadUInt16();
             // A different id means this is not a bus regulator record; the id and length bytes
             // have already been consumed.
-            if (4 != _RecordId) // 4 is the value of UID_REG_REC.
+            if (RECORD_ID_BUSREG != _RecordId)
                 return false;
             _RecordLen = reader.ReadUInt16();
             if (_RecordLen > maxSize)

@@ -282,14 +282,14 @@ namespace MotionDatabaseTools.V17RecordData
 			// Each lookup rewinds to offset 0, so this call order need not match the record order
 			// in the file.
 			ReadDBData(ref reader);
-			ReadData(ref reader, 2);
-			ReadData(ref reader, 3);
-			ReadData(ref reader, 4);
-			ReadData(ref reader, 5);
-			ReadData(ref reader, 6);
-			ReadData(ref reader, 7);
-			ReadData(ref reader, 8);
-			ReadData(ref reader, 9);
+			ReadData(ref reader, BaseDbData.RECORD_ID_DRIVE);
+			ReadData(ref reader, BaseDbData.RECORD_ID_AMP);
+			ReadData(ref reader, BaseDbData.RECORD_ID_BUSREG);
+			ReadData(ref reader, BaseDbData.RECORD_ID_MOTOR);
+			ReadData(ref reader, BaseDbData.RECORD_ID_FEEDBACK);
+			ReadData(ref reader, BaseDbData.RECORD_ID_MOTORFAMILY);
+			ReadData(ref reader, BaseDbData.RECORD_ID_DRIVEID);
+			ReadData(ref reader, BaseDbData.RECORD_ID_HISTORY);
 			return true;
 		}
 		/// <summary>
@@ -300,7 +300,7 @@ namespace MotionDatabaseTools.V17RecordData
 		/// <returns></returns>
 		bool ReadDBData(ref BinaryReader reader)
 		{
-			FindFirstRecordID(ref reader, 1);
+			FindFirstRecordID(ref reader, BaseDbData.RECORD_ID_DATABASE);
 			_DbData = new MotionDbData();
 			_DbData.Read(ref reader);
 			return true;
@@ -346,35 +346,35 @@ namespace MotionDatabaseTools.V17RecordData
 			// The cases must stay in step with CreateNewRecord. Any ID other than 2 to 9 throws.
 			switch (RecordID)
 			{
-				case 6:
+				case BaseDbData.RECORD_ID_FEEDBACK:
 					_ListFeedbacks.Add((FeedbackData)pData);
 					break;
 
-				case 3:
+				case BaseDbData.RECORD_ID_AMP:
 					_ListAmplifiers.Add((AmplifierData)pData);
 					break;
 
-				case 4:
+				case BaseDbData.RECORD_ID_BUSREG:
 					_ListBusRegulators.Add((BusRegulatorData)pData);
 					break;
 
-				case 2:
+				case BaseDbData.RECORD_ID_DRIVE:
 					_ListDrives.Add((DriveData)pData);
 					break;
 
-				case 5:
+				case BaseDbData.RECORD_ID_MOTOR:
 					_ListMotors.Add((MotorData)pData);
 					break;
 
-				case 7:
+				case BaseDbData.RECORD_ID_MOTORFAMILY:
 					_ListMotorFamilies.Add((MotorFamilyData)pData);
 					break;
 
-				case 8:
+				case BaseDbData.RECORD_ID_DRIVEID:
 					_ListDriveIDs.Add((DriveIdData)pData);
 					break;
 
-				case 9:
+				case BaseDbData.RECORD_ID_HISTORY:
 					_ListHistory.Add((HistoryData)pData);
 					break;
 				default:
@@ -393,34 +393,34 @@ namespace MotionDatabaseTools.V17RecordData
 			BaseDbData Data = null;
 			switch (RecordID)
 			{
-				case 6:
+				case BaseDbData.RECORD_ID_FEEDBACK:
 					Data = new FeedbackData();
 					break;
-				case 3:
+				case BaseDbData.RECORD_ID_AMP:
 					Data = new AmplifierData();
 					break;
 
-				case 4:
+				case BaseDbData.RECORD_ID_BUSREG:
 					Data = new BusRegulatorData();
 					break;
 
-				case 2:
+				case BaseDbData.RECORD_ID_DRIVE:
 					Data = new DriveData();
 					break;
 
-				case 5:
+				case BaseDbData.RECORD_ID_MOTOR:
 					Data = new MotorData();
 					break;
 
-				case 7:
+				case BaseDbData.RECORD_ID_MOTORFAMILY:
 					Data = new MotorFamilyData();
 					break;
 
-				case 8:
+				case BaseDbData.RECORD_ID_DRIVEID:
 					Data = new DriveIdData();
 					break;
 
-				case 9:
+				case BaseDbData.RECORD_ID_HISTORY:
 					Data = new HistoryData();
 					break;
 				default:
@@ -710,7 +710,7 @@ namespace MotionDatabaseTools.V17RecordData
 				FileShare.Read);
 			BinaryReader reader = new BinaryReader(fileStream);
 			_ListHistory = new List<HistoryData>();
-			ReadData(ref reader, 9);
+			ReadData(ref reader, BaseDbData.RECORD_ID_HISTORY);
 			foreach(HistoryData data in _ListHistory)
 			{
 				history += data.GenerateReport();
