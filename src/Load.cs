@@ -144,10 +144,9 @@ namespace MotionDatabaseTools
                                                 , Convert.ToDecimal(_IntegralLimitSwitch)
                                                 , _LoadRatio
                                                 , SqlText(_Name));
-            bool found = false;
             // Always returns false; the result of interest is the generated ID stored in _ID.
             _ID = Database.Instance.ExecuteInsertAutoGenId(cmdTxt, "Load");
-            return found;
+            return false;
 
         }
 
@@ -164,13 +163,8 @@ namespace MotionDatabaseTools
                                                 , Convert.ToDecimal(_IntegralLimitSwitch)
                                                 , _LoadRatio
                                                 , SqlText(_Name));
-            bool found = false;
-
             // Reports true only if at least one row with this name was changed.
-            if (Database.Instance.ExecuteWrite(cmdTxt) > 0)
-                found = true;
-
-            return found;
+            return Database.Instance.ExecuteWrite(cmdTxt) > 0;
         }
 
 

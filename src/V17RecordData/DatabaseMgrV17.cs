@@ -580,7 +580,6 @@ namespace MotionDatabaseTools.V17RecordData
 			// rewritten.
 			if(!_bModified)
 				return true;
-            bool bResult = true;
 
 			// Create backup file of our current motion.db file
 			DateTime today = DateTime.Now;
@@ -665,7 +664,7 @@ namespace MotionDatabaseTools.V17RecordData
 			writer.Flush();
 			writer.Close();
 			fileStream.Close();
-			return bResult;
+			return true;
 		}
 		/// <summary>
 		/// This calculates checksum for the .db file
